@@ -2,7 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using DG;
 
-public class BossMoodController : MonoBehaviour
+public partial class BossMoodController : MonoBehaviour
 {
     public Animator jinAnimator;  // 用于控制第一个角色的Animator组件
     public Animator zuoAnimator;  // 用于控制第二个角色的Animator组件

@@ -4,7 +4,7 @@ using DG.Tweening;
 
 public class BubbleController : MonoBehaviour
 {
-    public List<Sprite> BossMessages; // 在这里保存备选Sprite
+    public List<Sprite> BossMessages = new List<Sprite>(); // 在这里保存备选Sprite
     public AudioClip audioPerfect;
     public AudioClip audioMiss;
     public SpriteRenderer sr; // Sprite渲染器

@@ -11,7 +11,7 @@ public class NotesController : MonoBehaviour
     public int BPM; // 每分钟的节拍数
     public int[] groupParaNum; // 每组歌词的中间数
     public int[] perfectIntervals; // 每组
-    public float okRange;
+    public float okRange = 0.1f;
     public GameObject dialogueBox;
     public Transform dialogueBoxTransform;
     public Animator bgAnimator;
@@ -27,7 +27,7 @@ public class NotesController : MonoBehaviour
     // 弹出音效
     public AudioClip launchAudio;
     // 介绍词的个数
-    public int introIntervalNum;
+    public int introIntervalNum = 4;
     // 完美提示线
     public SpriteRenderer perfectLine;
     // boss2logo
@@ -61,7 +61,7 @@ public class NotesController : MonoBehaviour
     private Animator boss1Animator;
 
     // 待预制体数组
-    public List<GameObject> ReplyPrefabs;
+    public List<GameObject> ReplyPrefabs = new List<GameObject>();
     // 待生成对象的x坐标
     public Transform spawnPoint;
     private List<BubbleController> bubbles;

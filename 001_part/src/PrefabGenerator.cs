@@ -4,7 +4,7 @@ using UnityEngine;
 public class PrefabGenerator : MonoBehaviour
 {
     // 待预制体数组
-    public List<GameObject> ReplyPrefabs;
+    public List<GameObject> ReplyPrefabs = new List<GameObject>();
     // 待生成对象的x坐标
     public Transform spawnPoint;
 

@@ -1,16 +1,14 @@
 using UnityEngine;
 
-public class BossMoodController : MonoBehaviour
+public partial class BossMoodController : MonoBehaviour
 {
-    /// <summary>
-    /// Each animator needs a trigger parameter with the name passed to ChangeState.
-    /// </summary>
-    public Animator jinAnimator;
-    public Animator zuoAnimator;
     /// <summary>
     /// Fires the same trigger on all three animators, and only when all three are assigned; if any
     /// one is null, none of them changes.
     /// </summary>
+    /// <remarks>
+    /// Each animator needs a trigger parameter with the name passed to ChangeState.
+    /// </remarks>
     public void ChangeState(string param)
     {
         if((jinAnimator!=null)&&(zuoAnimator!=null)&&(animator!=null)){
@@ -19,6 +17,4 @@ public class BossMoodController : MonoBehaviour
           animator.SetTrigger(param);
         }
     }
-
-    public Animator animator;
 }
