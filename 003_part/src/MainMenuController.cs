@@ -8,9 +8,11 @@ public class MainMenuController : MonoBehaviour
 {
     public void StartGame()
     {
+        SceneManager.LoadScene("GameScene");
     }
 
     public void QuitGame()
     {
+        Application.Quit();
     }
 }
