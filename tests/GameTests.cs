@@ -86,7 +86,7 @@ public class GameTests
     [Fact]
     public void TheSecondBossComesAfterGroup2AndLeftShiftSwitchesOnlyThen()
     {
-        var logo = (Func<GameObject>)(() => Find("Boss2Logo"));
+        GameObject logo() => Find("Boss2Logo");
         Play("StartGame\n7 LeftShift\n9 LeftShift\n",
             (7.5f, () =>
             {
