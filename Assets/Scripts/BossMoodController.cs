@@ -12,9 +12,9 @@ public partial class BossMoodController : MonoBehaviour
     {
         // Reads the ending chosen by NotesController.Finish; values outside 1..4, including 0 when
         // the key was never set, play no clip.
-        int palyerCase = PlayerPrefs.GetInt("case");
-        Debug.Log(palyerCase);
-        switch (palyerCase)
+        int playerCase = PlayerPrefs.GetInt("case");
+        Debug.Log(playerCase);
+        switch (playerCase)
         {
             case 1:
                 animator.Play("Case1");

@@ -98,8 +98,8 @@ public class NotesController : MonoBehaviour
         {
             // 随机选择一个预制体
             int index = UnityEngine.Random.Range(0, ReplyPrefabs.Count);
-            var instance = ReplyPrefabs[index];
-            GameObject replyBubble = UnityEngine.Object.Instantiate(instance, spawnPoint.position, Quaternion.identity);
+            var prefab = ReplyPrefabs[index];
+            GameObject replyBubble = UnityEngine.Object.Instantiate(prefab, spawnPoint.position, Quaternion.identity);
 
             DG.Tweening.DOTweenModuleSprite.DOFade(replyBubble.GetComponent<SpriteRenderer>(), 0f, 2f);
 
@@ -181,11 +181,11 @@ public class NotesController : MonoBehaviour
             {
                 Debug.Log($"<color=red>{hitTimelineArray[group][count]} Launch!!! {timer.ToString()}</color>");
                 GameObject bubble = Instantiate(dialogueBox, dialogueBoxTransform);
-                BubbleController bb = bubble.GetComponent<BubbleController>();
-                bubbles.Add(bb);
+                BubbleController bubbleController = bubble.GetComponent<BubbleController>();
+                bubbles.Add(bubbleController);
                 // Bubble animation speed follows tempo relative to 110 BPM and shrinks for longer
                 // groups, so the float spans the group.
-                bb.PlayBubbleSpawnFloat(BPM / 110f * 2 / groupParaNum[group]);
+                bubbleController.PlayBubbleSpawnFloat(BPM / 110f * 2 / groupParaNum[group]);
  
                 this.frameAnimator.speed = BPM / 110f;
                 frameAnimator.Play("BossFrame");
@@ -219,8 +219,8 @@ public class NotesController : MonoBehaviour
                     }
                     // Hit k of the second half answers bubble k of the first half; this assumes an
                     // even split so the index stays within the bubbles launched.
-                    int tb = count - hitTimelineArray[group].Length / 2;
-                    bubbles[tb].GenerateMyMessage();
+                    int bubbleIndex = count - hitTimelineArray[group].Length / 2;
+                    bubbles[bubbleIndex].GenerateMyMessage();
 
                     count ++;
                 }

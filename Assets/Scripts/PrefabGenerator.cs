@@ -24,8 +24,8 @@ public class PrefabGenerator : MonoBehaviour
         {
             // 随机选择一个预制体
             int index = UnityEngine.Random.Range(0, ReplyPrefabs.Count);
-            var instance = ReplyPrefabs[index];
-            Object.Instantiate(instance, spawnPoint.position, Quaternion.identity);
+            var prefab = ReplyPrefabs[index];
+            Object.Instantiate(prefab, spawnPoint.position, Quaternion.identity);
         }
         else
         {
