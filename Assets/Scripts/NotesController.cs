@@ -101,7 +101,7 @@ public class NotesController : MonoBehaviour
             var prefab = ReplyPrefabs[index];
             GameObject replyBubble = UnityEngine.Object.Instantiate(prefab, spawnPoint.position, Quaternion.identity);
 
-            DG.Tweening.DOTweenModuleSprite.DOFade(replyBubble.GetComponent<SpriteRenderer>(), 0f, 2f);
+            replyBubble.GetComponent<SpriteRenderer>().DOFade(0f, 2f);
 
             // 在2秒后销毁实例，以防止场景被多余实例填充
             Destroy(replyBubble, 2f);
@@ -118,8 +118,8 @@ public class NotesController : MonoBehaviour
         timer += Time.deltaTime;
 
         // HP runs 0..100, so the bar's y scale runs 0..1.
-        healthBar.transform.localScale = new Vector3(1f, (float)this.HP / 100f, 1f);
-        healthBar2.transform.localScale = new Vector3(1f, (float)this.HP2 / 100f, 1f);
+        healthBar.transform.localScale = new Vector3(1f, this.HP / 100f, 1f);
+        healthBar2.transform.localScale = new Vector3(1f, this.HP2 / 100f, 1f);
         boss0Animator.SetFloat("HP", HP);
         boss1Animator.SetFloat("HP2", HP2);
         player.SetFloat("HP", state == 0? HP: HP2);
@@ -166,7 +166,7 @@ public class NotesController : MonoBehaviour
             count = 0;
             // Bubble indices restart each group, so the list must be cleared along with count.
             bubbles.Clear();
-            if(group > 1) DG.Tweening.DOTweenModuleSprite.DOFade(this.perfectLine, 0f, 1f);
+            if(group > 1) this.perfectLine.DOFade(0f, 1f);
             this.isFullCombo = true;
         }
 

@@ -8,7 +8,7 @@ namespace DG.Tweening
     public static class DOTweenModuleSprite
     {
         // Moves the renderer's alpha from where it is to endValue over duration seconds.
-        public static void DOFade(SpriteRenderer target, float endValue, float duration)
+        public static void DOFade(this SpriteRenderer target, float endValue, float duration)
         {
             var fade = new GameObject("DOFade").AddComponent<Fade>();
             (fade.target, fade.from, fade.to, fade.duration) = (target, target.color.a, endValue, duration);
