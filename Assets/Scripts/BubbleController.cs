@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 
+/// <summary>
+/// Public fields are serialized, so they are set in the Unity Inspector per instance.
+/// </summary>
 public class BubbleController : MonoBehaviour
 {
     public List<Sprite> BossMessages = new List<Sprite>(); // 在这里保存备选Sprite

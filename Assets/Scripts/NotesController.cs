@@ -4,14 +4,29 @@ using System;
 using Newtonsoft.Json;
 using DG.Tweening;
 
+/// <summary>
+/// Public fields are serialized, so values set in the inspector replace the initializers written
+/// here.
+/// </summary>
 public class NotesController : MonoBehaviour
 {
+    /***********************
+     * 变量定义与场景组件定义
+     * *********************/
+    // 音频相关
     // 计时器偏移量，可以调节判定时间
     public float offset = 0f;
+    /// <summary>
+    /// Stored as an int, so a fractional tempo cannot be set.
+    /// </summary>
     public int BPM; // 每分钟的节拍数
+    /// <summary>
+    /// The inspector serializes unassigned arrays as empty, so expect length zero rather than null.
+    /// </summary>
     public int[] groupParaNum; // 每组歌词的中间数
     public int[] perfectIntervals; // 每组
     public float okRange = 0.1f;
+    // 场景相关
     public GameObject dialogueBox;
     public Transform dialogueBoxTransform;
     public Animator bgAnimator;
@@ -20,12 +35,14 @@ public class NotesController : MonoBehaviour
     public GameObject healthBar;
     public GameObject healthBar2;
 
+    // 音频资源
     public AudioSource music;
     public AudioSource audio;
     // 命中音效
     public AudioClip perfectAudio;
     // 弹出音效
     public AudioClip launchAudio;
+    // 乐谱机关
     // 介绍词的个数
     public int introIntervalNum = 4;
     // 完美提示线
@@ -60,6 +77,7 @@ public class NotesController : MonoBehaviour
     // Animator组件，state=1
     private Animator boss1Animator;
 
+    // 场景组件
     // 待预制体数组
     public List<GameObject> ReplyPrefabs = new List<GameObject>();
     // 待生成对象的x坐标
@@ -91,6 +109,9 @@ public class NotesController : MonoBehaviour
     }
 
     // 实例化对话
+    /// <summary>
+    /// Public and parameterless, so a UnityEvent or animation event can call it.
+    /// </summary>
     public void TriggerInstantiation()
     {
         // 确保预制体列表有至少一个元素，且转换点已被设置

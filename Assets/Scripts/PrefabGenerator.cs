@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Keeps its own prefab list and spawn point, separate from those on NotesController.
+/// Fill ReplyPrefabs and spawnPoint in the Inspector for each instance.
+/// </summary>
 public class PrefabGenerator : MonoBehaviour
 {
     // 待预制体数组
