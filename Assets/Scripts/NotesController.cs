@@ -120,7 +120,7 @@ public class NotesController : MonoBehaviour
             // 随机选择一个预制体
             int index = UnityEngine.Random.Range(0, ReplyPrefabs.Count);
             var prefab = ReplyPrefabs[index];
-            GameObject replyBubble = UnityEngine.Object.Instantiate(prefab, spawnPoint.position, Quaternion.identity);
+            GameObject replyBubble = Instantiate(prefab, spawnPoint.position, Quaternion.identity);
 
             replyBubble.GetComponent<SpriteRenderer>().DOFade(0f, 2f);
 
